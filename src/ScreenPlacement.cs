@@ -111,12 +111,12 @@ public class ScreenPlacement : MonoBehaviour
         orientation += (Vector3)orientationOffset;
         orientation.z = transform.position.z;
 
-        // A None axis keeps the object's current coordinate, so that axis is not snapped.
+        // A None axis targets the pivot itself, so that axis is not snapped.
         if (verticalOrientation == VerticalOrientation.None)
-            orientation.y = transform.position.y;
+            orientation.y = GetPivot().y;
 
         if (horizontalOrientation == HorizontalOrientation.None)
-            orientation.x = transform.position.x;
+            orientation.x = GetPivot().x;
 
         return orientation;
     }

@@ -36,7 +36,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         Instance.oneShotSource.PlayOneShot(clip, volume);
     }
 
-    public static void FadeOutGameBGM(float speed)
+    public static void FadeOutGameBGM(float speed = 1f)
     {
         // Stopping all coroutines cancels any fade in progress, so two fades never fight over a
         // volume.
@@ -44,13 +44,13 @@ public class SoundManager : MonoSingleton<SoundManager>
         Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0, speed));
     }
 
-    public static void FadeInGameBGM(float speed)
+    public static void FadeInGameBGM(float speed = 1f)
     {
         Instance.StopAllCoroutines();
         Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0.75f, speed));
     }
 
-    public static void FadeInMenuBGM(float speed)
+    public static void FadeInMenuBGM(float speed = 1f)
     {
         Instance.StopAllCoroutines();
         Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceMenu, 0.75f, speed));
