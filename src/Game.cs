@@ -104,32 +104,32 @@ public class Game : MonoSingleton<Game>
 	/// </summary>
 	public static void RemoveFirstObstacle()
 	{
-		Obstacle firstObstacle = MonoSingleton<Game>.Instance.obstacles[0];
-		MonoSingleton<Game>.Instance.obstacles.RemoveAt(0);
+		Obstacle firstObstacle = Instance.obstacles[0];
+		Instance.obstacles.RemoveAt(0);
 		Destroy(firstObstacle.gameObject);
 	}
 
 	public static void SpawnAnotherObstacle()
 	{
 		Vector3 spawnPosition;
-		if (MonoSingleton<Game>.Instance.obstacles.Count > 0)
+		if (Instance.obstacles.Count > 0)
 		{
 			// Next obstacle starts distanceBetweenObstacles past the right edge of the last one.
-			spawnPosition = new Vector3(MonoSingleton<Game>.Instance.obstacles[MonoSingleton<Game>.Instance.obstacles.Count-1].GetBounds().max.x + MonoSingleton<Game>.Instance.distanceBetweenObstacles, 0, 0);
+			spawnPosition = new Vector3(Instance.obstacles[Instance.obstacles.Count-1].GetBounds().max.x + Instance.distanceBetweenObstacles, 0, 0);
 		}
 		else
 		{
 			// First obstacle starts at the right screen edge plus distanceAddedToFirstObstacle.
 			spawnPosition = Camera.main.ViewportToWorldPoint(new Vector3(1,0.5f,0.5f));
 			spawnPosition.z = 0;
-			spawnPosition.x += MonoSingleton<Game>.Instance.distanceAddedToFirstObstacle;
+			spawnPosition.x += Instance.distanceAddedToFirstObstacle;
 		}
 
 		spawnPosition.y = 0;
 		Obstacle newObstacle = (Obstacle)Instantiate(GetObstacle(), spawnPosition, Quaternion.identity);
 		// Moved right by half its width, so its left side, not its centre, sits at spawnPosition.
 		newObstacle.transform.position += Vector3.right * newObstacle.GetBounds().extents.x;
-		MonoSingleton<Game>.Instance.obstacles.Add(newObstacle);
+		Instance.obstacles.Add(newObstacle);
 	}
 
 	public static void End()
@@ -153,7 +153,7 @@ public class Game : MonoSingleton<Game>
 			PlayerPrefs.Save();
 		}
 
-		MonoSingleton<Game>.Instance.scrollSpeed = 0;
+		Instance.scrollSpeed = 0;
 
 		running = false;
 		SoundManager.FadeOutGameBGM();
@@ -168,21 +168,21 @@ public class Game : MonoSingleton<Game>
 	public static Obstacle GetObstacle()
 	{
 		float totalWeight = 0f;
-		foreach (WeightedChoice choice in MonoSingleton<Game>.Instance.choices)
+		foreach (WeightedChoice choice in Instance.choices)
 		{
 			totalWeight += choice.weight;
 		}
 
 		float choiceValue = Random.Range(0f, totalWeight);
 		float currentWeight = 0f;
-		foreach (WeightedChoice choice in MonoSingleton<Game>.Instance.choices)
+		foreach (WeightedChoice choice in Instance.choices)
 		{
 			currentWeight += choice.weight;
 			if (currentWeight >= choiceValue)
 				return choice.prefab;
 		}
 		// Reached only if no running sum reaches the roll.
-		return MonoSingleton<Game>.Instance.choices[0].prefab;
+		return Instance.choices[0].prefab;
 	}
 
 	public IEnumerator FadeOutAndGoToMenu()

@@ -27,7 +27,7 @@ public class GameOver : MonoSingleton<GameOver>
 	{
 		base.Awake();
 		menuButton.OnPressDown += (Button trigger) => {
-			MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.FadeOutAndGoToMenu());
+			Game.Instance.StartCoroutine(Game.Instance.FadeOutAndGoToMenu());
 		};
 		tryAgainButton.OnPressDown += (Button trigger) => {
 			// Reloading the current level restarts the run; Game.Start resets the score and
@@ -85,25 +85,25 @@ public class GameOver : MonoSingleton<GameOver>
 	{
 		// Called from Game.End after saving but before highScore changes, so HasHighscore still
 		// reflects this run.
-		MonoSingleton<GameOver>.Instance.scoreLabel.color = Game.HasHighscore ? MonoSingleton<GameOver>.Instance.highScoreColor : MonoSingleton<GameOver>.Instance.lowScoreColor;
-		MonoSingleton<GameOver>.Instance.scoreLabel.text = Game.Score.ToString();
-		MonoSingleton<GameOver>.Instance.scoreHeader.text = Game.HasHighscore ? "Highscore" : "Score";
-		MonoSingleton<GameOver>.Instance.highscoreLabel.text = "High Score: " + Game.highScore.ToString();
+		Instance.scoreLabel.color = Game.HasHighscore ? Instance.highScoreColor : Instance.lowScoreColor;
+		Instance.scoreLabel.text = Game.Score.ToString();
+		Instance.scoreHeader.text = Game.HasHighscore ? "Highscore" : "Score";
+		Instance.highscoreLabel.text = "High Score: " + Game.highScore.ToString();
 		// The old best is hidden on a new record, where the header already reads "Highscore".
-		MonoSingleton<GameOver>.Instance.highscoreLabel.gameObject.SetActive(!Game.HasHighscore);
+		Instance.highscoreLabel.gameObject.SetActive(!Game.HasHighscore);
 		// Everything is reset to the animation's start state so OpenScroll begins from a closed
 		// panel.
-		MonoSingleton<GameOver>.Instance.transform.position = MonoSingleton<GameOver>.Instance.startMovePosition;
+		Instance.transform.position = Instance.startMovePosition;
 
-		foreach (TextMesh singleText in MonoSingleton<GameOver>.Instance.fadeInText)
+		foreach (TextMesh singleText in Instance.fadeInText)
 		{
 			singleText.color = new Color(singleText.color.r, singleText.color.g, singleText.color.b, 0);
 		}
 
-		MonoSingleton<GameOver>.Instance.body.transform.localScale = new Vector3(1,0,1);
-		MonoSingleton<GameOver>.Instance.footer.transform.position = new Vector3(MonoSingleton<GameOver>.Instance.header.transform.position.x, MonoSingleton<GameOver>.Instance.body.renderer.bounds.min.y + 0.0625f, MonoSingleton<GameOver>.Instance.header.transform.position.z);
+		Instance.body.transform.localScale = new Vector3(1,0,1);
+		Instance.footer.transform.position = new Vector3(Instance.header.transform.position.x, Instance.body.renderer.bounds.min.y + 0.0625f, Instance.header.transform.position.z);
 
-		MonoSingleton<GameOver>.Instance.gameObject.SetActive(true);
-		MonoSingleton<GameOver>.Instance.StartCoroutine(MonoSingleton<GameOver>.Instance.OpenScroll());
+		Instance.gameObject.SetActive(true);
+		Instance.StartCoroutine(Instance.OpenScroll());
 	}
 }
