@@ -45,10 +45,8 @@ public class ThrowingNinja:MonoBehaviour, IStoppable {
 
         float curveValue = aimingCurve.Evaluate(timeElapsed);
 
-        Vector3 position = transform.position;
-        
         // A curve value of 0 aims at 180 degrees; a value of 30 gives 150.
-        Instantiate(projectile, position, Quaternion.Euler(0, 0, 180 - curveValue));
+        Instantiate(projectile, transform.position, Quaternion.Euler(0, 0, 180 - curveValue));
     }
     
     public void Stop() {
