@@ -21,7 +21,7 @@ public class Ninja : MonoBehaviour, IStoppable
     private Animator animator;
     private bool leg;
     private PolygonCollider2D polygonCollider;
-    private CircleCollider2D circleColider;
+    private CircleCollider2D circleCollider;
 
     private float timeHoldingDown;
 
@@ -29,7 +29,7 @@ public class Ninja : MonoBehaviour, IStoppable
     {
         animator = GetComponent<Animator>();
         polygonCollider = GetComponent<PolygonCollider2D>();
-        circleColider = GetComponent<CircleCollider2D>();
+        circleCollider = GetComponent<CircleCollider2D>();
     }
 
     private void Update()
@@ -70,7 +70,7 @@ public class Ninja : MonoBehaviour, IStoppable
             // shape; EndTouch restores both.
             rigidbody2D.gravityScale = 0.4f;
             polygonCollider.enabled = false;
-            circleColider.enabled = true;
+            circleCollider.enabled = true;
         }
     }
 
@@ -80,7 +80,7 @@ public class Ninja : MonoBehaviour, IStoppable
         animator.SetBool("Rolling", false);
         rigidbody2D.gravityScale = 1f;
         polygonCollider.enabled = true;
-        circleColider.enabled = false;
+        circleCollider.enabled = false;
         // Every release jumps, including the end of a roll.
         Jump();
     }

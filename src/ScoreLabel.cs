@@ -33,12 +33,12 @@ public class ScoreLabel : MonoSingleton<ScoreLabel>
     /// </summary>
     private IEnumerator FadeOut()
     {
-        float timeLeft = 0f;
+        float timePassed = 0f;
 
-        while (timeLeft <= fadeOutTime)
+        while (timePassed <= fadeOutTime)
         {
-            timeLeft += Time.deltaTime;
-            label.color = new Color(label.color.r, label.color.g, label.color.b, 1f - timeLeft / fadeOutTime);
+            timePassed += Time.deltaTime;
+            label.color = new Color(label.color.r, label.color.g, label.color.b, 1f - timePassed / fadeOutTime);
             yield return null;
         }
     }

@@ -36,24 +36,24 @@ public class SoundManager : MonoSingleton<SoundManager>
         Instance.oneShotSource.PlayOneShot(clip, volume);
     }
 
-    public static void FadeOutGameBGM(float speed = 1f)
+    public static void FadeOutGameBGM(float duration = 1f)
     {
         // Stopping all coroutines cancels any fade in progress, so two fades never fight over a
         // volume.
         Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0, speed));
+        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0, duration));
     }
 
-    public static void FadeInGameBGM(float speed = 1f)
+    public static void FadeInGameBGM(float duration = 1f)
     {
         Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0.75f, speed));
+        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0.75f, duration));
     }
 
-    public static void FadeInMenuBGM(float speed = 1f)
+    public static void FadeInMenuBGM(float duration = 1f)
     {
         Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceMenu, 0.75f, speed));
+        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceMenu, 0.75f, duration));
     }
 
     protected override void Awake()
@@ -67,17 +67,16 @@ public class SoundManager : MonoSingleton<SoundManager>
         bgmSourceMenu.mute = Mute;
     }
 
-    private IEnumerator FadeSource(AudioSource source, float target, float speed)
+    private IEnumerator FadeSource(AudioSource source, float target, float duration)
     {
         float initialVolume = source.volume;
         float t = 0;
 
-        // speed is a duration in seconds, not a rate: the volume goes from its start value to
-        // target over that time; the last step may overshoot the target slightly.
-        while (t <= speed)
+        // The volume goes from its start value to target over duration seconds.
+        while (t <= duration)
         {
             t += Time.deltaTime;
-            source.volume = Mathf.Lerp(initialVolume, target, t / speed);
+            source.volume = Mathf.Lerp(initialVolume, target, t / duration);
             yield return null;
         }
     }

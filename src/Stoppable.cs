@@ -11,15 +11,15 @@ public class Stoppable : MonoSingleton<Stoppable>
     {
         // Scans every active MonoBehaviour in the scene, so the cost grows with the object count;
         // one object with several behaviours is asked more than once.
-        MonoBehaviour[] stoppables = FindObjectsOfType<MonoBehaviour>();
+        MonoBehaviour[] behaviours = FindObjectsOfType<MonoBehaviour>();
 
-        foreach (MonoBehaviour stoppable in stoppables)
+        foreach (MonoBehaviour behaviour in behaviours)
         {
             // Only the first IStoppable component on each object is stopped.
-            IStoppable stoppableMono = stoppable.GetComponent(typeof(IStoppable)) as IStoppable;
+            IStoppable stoppable = behaviour.GetComponent(typeof(IStoppable)) as IStoppable;
 
-            if (stoppableMono != null)
-                stoppableMono.Stop();
+            if (stoppable != null)
+                stoppable.Stop();
         }
     }
 }
