@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-	private static object _instance;
+	private static T _instance;
 	public static T Instance
 	{
 		get
@@ -14,14 +14,16 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 				_instance = FindObjectOfType<T>();
 				if (_instance == null)
 				{
-					_instance = Instantiate(Resources.Load<T>(typeof(T).ToString()));
+					T prefab = Resources.Load<T>(typeof(T).ToString());
+					if (prefab != null)
+						_instance = Instantiate(prefab) as T;
 					if (_instance == null)
 					{
 						Debug.LogError("MonoSingleton was not instantiated and could not be found in scene or resources!");
 					}
 				}
 			}
-			return (T)_instance;
+			return _instance;
 		}
 	}
 
@@ -29,7 +31,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		// Each Awake overwrites the cache, so the last one awoken wins; extra instances are not
 		// destroyed.
-		_instance = this;
+		_instance = this as T;
 	}
 
 	public static T GetInstance()

@@ -7,6 +7,10 @@ public class SoundManager : MonoSingleton<SoundManager>
     public AudioSource bgmSourceGame;
     public AudioSource bgmSourceMenu;
 
+    // The fade running on each music source.
+    private IEnumerator gameFade;
+    private IEnumerator menuFade;
+
     /// <summary>
     /// Stored in PlayerPrefs as 1 or 0 so the setting survives restarts; the setter saves at once
     /// and applies it to all three sources.
@@ -38,22 +42,28 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     public static void FadeOutGameBGM(float duration = 1f)
     {
-        // Stopping all coroutines cancels any fade in progress, so two fades never fight over a
-        // volume.
-        Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0, duration));
+        // Stopping the source's fade in progress cancels it, so two fades never fight over a
+        // volume, and a fade of the other source goes on.
+        if (Instance.gameFade != null)
+            Instance.StopCoroutine(Instance.gameFade);
+        Instance.gameFade = Instance.FadeSource(Instance.bgmSourceGame, 0, duration);
+        Instance.StartCoroutine(Instance.gameFade);
     }
 
     public static void FadeInGameBGM(float duration = 1f)
     {
-        Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceGame, 0.75f, duration));
+        if (Instance.gameFade != null)
+            Instance.StopCoroutine(Instance.gameFade);
+        Instance.gameFade = Instance.FadeSource(Instance.bgmSourceGame, 0.75f, duration);
+        Instance.StartCoroutine(Instance.gameFade);
     }
 
     public static void FadeInMenuBGM(float duration = 1f)
     {
-        Instance.StopAllCoroutines();
-        Instance.StartCoroutine(Instance.FadeSource(Instance.bgmSourceMenu, 0.75f, duration));
+        if (Instance.menuFade != null)
+            Instance.StopCoroutine(Instance.menuFade);
+        Instance.menuFade = Instance.FadeSource(Instance.bgmSourceMenu, 0.75f, duration);
+        Instance.StartCoroutine(Instance.menuFade);
     }
 
     protected override void Awake()

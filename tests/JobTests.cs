@@ -46,6 +46,9 @@ public class JobTests
 		Assert.StartsWith("[Main Menu]", Player.Run("wait 0.4"));
 		Assert.InRange(menu.fadeMaterial.color.a, 0.8f, 1);
 		Assert.StartsWith("[Game]", Player.Run("wait 0.2"));
+		// Pressed before the menu music had faded in: the game music's fade leaves that fade going on.
+		Player.Run("wait 0.4");
+		Assert.Equal(0.75f, SoundManager.Instance.bgmSourceMenu.volume, 3);
 	}
 
 	[Fact]

@@ -21,12 +21,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		/// <summary>
-		/// Gives null for a missing original.
+		/// Throws for a missing original, as the engine does.
 		/// </summary>
 		public static Object Instantiate(Object original)
 		{
 			if (!original)
-				return null;
+				throw new ArgumentException("The Object you want to instantiate is null.");
 			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
 			return Instantiate(original, t.position, t.rotation);
 		}
@@ -206,9 +206,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		public void StopAllCoroutines()
+		public void StopCoroutine(IEnumerator routine)
 		{
-			Engine.coroutines.RemoveAll(c => c.owner == this);
+			Engine.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
 		}
 	}
 
